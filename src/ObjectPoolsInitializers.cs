@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class ObjectPoolsInitializers : MonoBehaviour {
+
+	public GameObject[] pathObjects;
+	public int pathObjectsPoolSizes;
+
+	public static ObjectPoolsInitializers Instance;
+	int i;
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	void InitializeObjectPools()
+	{
+		// Pairs each PoolType in declaration order with pathObjects[i], so pathObjects needs at
+		// least as many entries as the enum. Every pool gets the same size and a create callback
+		// that does nothing.
+		foreach (object objecttype in System.Enum.GetValues(typeof(PoolType)))
+		{
+			ObjectPoolManager.Instance.CreatePool((PoolType)objecttype,GetPool( pathObjects[i], pathObjectsPoolSizes));
+			i++;
+		}
+	}
+	public ObjectPool GetPool( GameObject poolGameObject, int poolSize)
+	{
+		return new ObjectPool(poolGameObject,poolSize,(go)=>{return;
+		} );
+		
+	}
+
+
+}
