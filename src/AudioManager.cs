@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 public enum AudioName
 {
-    Collect, Colour, Celebration, Jump, Game_Over, PlayBtnAppear, OtherBtnAppear, Button, CharacterUnlocked, PopUP, Menucoinsclick, totalmenusclick, Coinflip, Playbtnclick
+    Collect, Colour, Celebration, Jump, Game_Over, PlayBtnAppear, OtherBtnAppear, Button, CharacterUnlocked, PopUP, Menucoinsclick, totalmenusclick, Coinflip, Playbtnclick,
+    LevelUnlocked, CharacterAppear, Rewards, CoinCollect, GameOver, Bonus, JumpFeverMode, CollectPowerUp, LevelComplete
 };
 public class AudioManager : MonoBehaviour
 {
@@ -41,8 +42,7 @@ public class AudioManager : MonoBehaviour
     {
         if (PlayerPrefs.GetString("Sound") == "unmuted" || PlayerPrefs.GetString("Sound") == "")
         {
-            // Index 5 is AudioName.OtherBtnAppear.
-            audiosource[(int)5].Play();
+            audiosource[(int)AudioName.OtherBtnAppear].Play();
         }
     }
 }

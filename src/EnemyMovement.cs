@@ -1,5 +1,10 @@
 using UnityEngine;
 
+public enum EnemyType
+{
+    Square, Circle, PingPong
+};
+
 public class EnemyMovement : MonoBehaviour
 {
     public EnemyType enemytype;

@@ -66,8 +66,8 @@ public class LevelSelectionPlayer : MonoBehaviour
         else if (GameManager.levelstring == Constants.RandomCall)
         {
             // The player starts one node behind the temp level and LevelJump moves it forward, so
-            // the temp level must be at least 2.
-            transform.position = Levels[GameManager.Instance.gettemplevel() - 2].position;
+            // level 1, with no node behind it, starts on its own node.
+            transform.position = Levels[Mathf.Max(GameManager.Instance.gettemplevel() - 2, 0)].position;
             NextPlayerPosition = transform.position;
 
             StartCoroutine("LevelJump");

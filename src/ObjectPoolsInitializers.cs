@@ -12,6 +12,11 @@ public class ObjectPoolsInitializers : MonoBehaviour {
 		Instance = this;
 	}
 
+	void Start()
+	{
+		InitializeObjectPools();
+	}
+
 	void InitializeObjectPools()
 	{
 		// Pairs each PoolType in declaration order with pathObjects[i], so pathObjects needs at
