@@ -130,6 +130,7 @@ public static class Scenes
         var tile = Tagged(Obj(name, parent, typeof(MeshRenderer), typeof(BoxCollider), typeof(Tile)), tag);
         tile.GetComponent<MeshRenderer>().sharedMaterials = tileMats.ToArray();
         tile.GetComponent<Tile>().TileEnd = Obj("TileEnd", tile.transform, 0, 0, (steps - 1) * 3.5f).transform;
+        tile.GetComponent<Tile>().TileSteps = steps;
         var root = Obj("Enemies", tile.transform).transform;
         if (enemies)
         {
@@ -233,8 +234,8 @@ public static class Scenes
         player.FireBall.gameObject.SetActive(false);
         player.FeverCover = Panel("FeverCover", canvas);
         player.FeverPowerUp = Panel("FeverPowerUp", canvas);
-        player.SaveMePopUp = Panel("SaveMe", canvas, false);
         ui.resetpanel = Panel("ResetPanel", canvas, false);
+        player.SaveMePopUp = Panel("SaveMe", ui.resetpanel.transform);
         ui.ResetPanel_Score = Label("ResetScore", ui.resetpanel.transform);
         ui.ResetPanel_HiScore = Label("ResetBestScore", ui.resetpanel.transform);
         ui.LevelNo = Label("ResetLevel", ui.resetpanel.transform);

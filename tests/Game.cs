@@ -48,10 +48,11 @@ static class Game
         .Where(o => o.activeInHierarchy && o.GetComponent<Tile>() != null && o.name != "StartTile")
         .OrderBy(o => o.transform.position.z).ToArray();
 
-    /// <summary>A pickup of that tag, made from PowerUpManager's prefab, touched by the ball.</summary>
+    /// <summary>A pickup or coin of that tag, made from PowerUpManager's prefab, touched by the ball.</summary>
     public static void Collect(string tag)
     {
-        var prefab = Get<PowerUpManager>("PowerUpManager").PowerUps.First(p => p.tag == tag);
+        var manager = Get<PowerUpManager>("PowerUpManager");
+        var prefab = manager.PowerUps.Append(manager.Coins).First(p => p.tag == tag);
         var pickup = Object.Instantiate(prefab);
         pickup.name = "Pickup";
         Run("call Ball OnTriggerEnter Pickup");
