@@ -108,7 +108,6 @@ public static class Scenes
         game.playermat = ballMats;
         game.playerMesh = ballMeshes;
         game.playerSprite = ballSprites;
-        game.playerFire = Many(6, i => new Gradient());
         var audio = Add<AudioManager>("AudioManager");
         audio.audiosource = Enum.GetNames(typeof(AudioName)).Select(n => Add<AudioSource>("Audio-" + n, audio.transform)).ToArray();
         return game;
@@ -140,12 +139,8 @@ public static class Scenes
             Enemy("CircleEnemy", root, 2, 3.5f, typeof(CircularMovement)).GetComponent<CircularMovement>().center = center;
             Enemy("PingPongEnemy", root, -2, 5, typeof(pingpongMovement)).GetComponent<pingpongMovement>().target = corners.Take(3).ToArray();
             var mover = Enemy("MoverEnemy", root, 0, 5.5f, typeof(EnemyMovement)).GetComponent<EnemyMovement>();
-            mover.enemytype = EnemyType.Circle;
-            mover.iscircle = true;
             mover.center = center;
-            mover.target = corners;
             Field(mover, "degreesPerSecond", 30f);
-            Field(mover, "speed", 4f);
             Obj("DirectionChanger", root, 3, 0.5f, 3.5f, typeof(MeshRenderer), typeof(BoxCollider), typeof(Changedirection)).GetComponent<MeshRenderer>().sharedMaterial = plainMat;
         }
         if (pickup) Obj("Collectable", tile.transform, 0, 0, 3.5f * (steps / 2), typeof(CreateCollectable));
@@ -185,7 +180,7 @@ public static class Scenes
         var bounce = Obj("BounceObj", ball.transform, typeof(Animator));
         var ballMesh = Obj("BallMesh", bounce.transform, typeof(MeshRenderer), typeof(MeshFilter));
         player.BounceObj = bounce;
-        player.BounceAnimator = player.anim = bounce.GetComponent<Animator>();
+        player.BounceAnimator = bounce.GetComponent<Animator>();
         player.RollingMesh = ballMesh.transform;
         player.sheild = Panel("Shield", ball.transform, false, typeof(Animator));
         player.ringParticle = Obj("Ring", ball.transform, typeof(ParticleSystem));
@@ -203,7 +198,6 @@ public static class Scenes
         var camera3d = camera.GetComponent<CompleteCameraController>();
         camera3d.objectToFollow = ball;
         camera3d.CamPos = camPos.transform;
-        camera3d.camera = camera;
 
         // The track: the start tile, the tile prefabs, the letter tiles and the level end.
         var startTile = Tile("StartTile", "Ground", null, 3, false, false);
@@ -214,7 +208,7 @@ public static class Scenes
         var pools = Add<ObjectPoolsInitializers>("ObjectPoolsInitializers");
         pools.pathObjects = tiles;
         pools.pathObjectsPoolSizes = 2;
-        Obj("PathCleaner", null, 0, 0, -12, typeof(BoxCollider), typeof(makePathInactive), typeof(CheckCollisionStayDelete)).GetComponent<makePathInactive>().player = ball.transform;
+        Obj("PathCleaner", null, 0, 0, -12, typeof(BoxCollider), typeof(makePathInactive), typeof(CheckCollisionStayDelete));
         var curve = Obj("Curve", null, 0, 1, 5, typeof(BezierCurve));
         curve.transform.rotation = Quaternion.Euler(0, 90, 0);
         curve.GetComponent<BezierCurve>().Reset();
@@ -233,7 +227,6 @@ public static class Scenes
         player.FireBall = UI<Image>("FireBall", canvas);
         player.FireBall.gameObject.SetActive(false);
         player.FeverCover = Panel("FeverCover", canvas);
-        player.FeverPowerUp = Panel("FeverPowerUp", canvas);
         ui.resetpanel = Panel("ResetPanel", canvas, false);
         player.SaveMePopUp = Panel("SaveMe", ui.resetpanel.transform);
         ui.ResetPanel_Score = Label("ResetScore", ui.resetpanel.transform);
@@ -272,7 +265,6 @@ public static class Scenes
             Panel(prizes[i], spin.transform, true, typeof(Collider2D)).transform.localPosition = Quaternion.AngleAxis(i * 360f / prizes.Length, Vector3.forward) * new Vector3(0, 100, 0);
         var needle = Obj("Needle", wheel, 0, 120, 0, typeof(RectTransform), typeof(needle), typeof(AudioSource), typeof(Collider2D)).GetComponent<needle>();
         needle._spinner = spin;
-        needle.scoretext = Label("NeedleText", wheel);
         needle.tiktik = needle.GetComponent<AudioSource>();
         spin.needles = needle;
         spin.Coin = UI<ParticleSystem>("SpinCoins", wheel);
@@ -282,7 +274,6 @@ public static class Scenes
         spin.spinBonus = Panel("SpinBonus", wheel, false, typeof(Animator));
         spin.bonus = UI<Image>("BonusPrize", spin.spinBonus.transform);
         spin.Options = prizes.Select(p => new Sprite { name = "Prize" + p }).ToArray();
-        spin.reducer = 0.1f;
 
         // The pool of the level, pickups and coins, colours, progress.
         var pool = Add<PoolManager>("PoolManager");
@@ -298,7 +289,6 @@ public static class Scenes
         powerUps.PowerUpMeter = UI<Image>("PowerUpMeter", canvas);
         powerUps.PowerUpMeter.gameObject.SetActive(false);
         var colors = Add<ColorManager>("ColorManager");
-        colors.BGCamera = camera.GetComponent<Camera>();
         colors.color = new[] { new Color(1, 1, 1), new Color(0.9f, 0.5f, 0.3f), new Color(0.3f, 0.6f, 0.9f), new Color(0.5f, 0.9f, 0.4f) };
         colors.Gradient = UI<Image>("Gradient", canvas);
         colors.TileTexture = tileTextures;
@@ -316,9 +306,6 @@ public static class Scenes
         var menu = Add<UIMainMenu>("UIMainMenu");
         menu.MenuRootObj = Panel("MenuRoot", canvas);
         var root = menu.MenuRootObj.transform;
-        menu.Playbtn = Panel("Btn-Play", root, true, typeof(Button));
-        menu.Helpbtn = Panel("Btn-Help", root, true, typeof(Button));
-        menu.Aboutbtn = Panel("Btn-About", root, true, typeof(Button));
         menu.Soundbtn = Panel("Btn-Sound", root, true, typeof(Button), typeof(Image));
         menu.soundButtonTexs = new[] { new Sprite { name = "SoundOn" }, new Sprite { name = "SoundOff" } };
         menu.inputValue = TextInput("LevelInput", root);
@@ -349,7 +336,6 @@ public static class Scenes
         // The daily rewards, shown at launch.
         var rewards = Add<DailyRewards>("DailyRewards");
         rewards.rewards = Many(7, i => new Reward { unit = "coins", reward = 10 * (i + 1) }).ToList();
-        game.GDRPPanel = Panel("GDPRPanel", canvas);
         game.DailyRewardedPanel = Panel("DailyRewardsPanel", canvas);
         game.Overlay = Panel("Overlay", canvas);
         game.DailyRewardedPanel.transform.localScale = game.Overlay.transform.localScale = Vector3.zero;
@@ -363,11 +349,10 @@ public static class Scenes
     static void Map()
     {
         Managers();
-        var camera = Tagged(Obj("MainCamera", null, 0, 40, -34, typeof(Camera), typeof(cameradragger)), "MainCamera");
+        Tagged(Obj("MainCamera", null, 0, 40, -34, typeof(Camera), typeof(cameradragger)), "MainCamera");
         var map = Add<LevelSelectionPlayer>("LevelPlayer");
         map.levelplayer = map.gameObject.AddComponent<Animator>();
         Obj("PlayerMesh", map.transform, typeof(MeshRenderer), typeof(MeshFilter));
-        camera.GetComponent<cameradragger>().Player = map.transform;
         map.Levels = Many(9, i =>
         {
             var node = Obj((i + 1).ToString(), null, i % 2 == 0 ? -3 : 3, 0, i * 15, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(LevelInput));
@@ -376,7 +361,6 @@ public static class Scenes
             Add<TextMesh>("Label", node.transform);
             return node.transform;
         });
-        map.locked = lockedMesh;
         map.stages = stageMeshes;
         map.stageMat = stageMats;
         map.levelunlocked = Add<ParticleSystem>("LevelUnlocked");

@@ -224,6 +224,7 @@ public class PlayTests
 
         Run("frames 50");
         Assert.True(Active("ResetPanel"));
+        Assert.True(Active("SaveMe"));
         Assert.Equal(("1", "Best Score 100", "Level 3"), (Text("ResetScore"), Text("ResetBestScore"), Text("ResetLevel")));
     }
 

@@ -200,6 +200,18 @@ public class RoundTests
     }
 
     [Fact]
+    public void OnlineFirstDeathDeclinesTheSaveMeAndShowsThePanel()
+    {
+        PlayLevel(3);
+        Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Start();
+        Run("call Ball OnTriggerEnter SquareEnemy", "frames 50");
+        Assert.True(Active("ResetPanel"));
+        Assert.False(Active("SaveMe"));
+        Assert.Equal(0, Pref("AdsCounter2"));
+    }
+
+    [Fact]
     public void SettingsLevelSelectUnlocksButtonsAndLoadsTheChosenLevel()
     {
         PlayLevel(3);

@@ -26,7 +26,7 @@ namespace UnityEngine
         static readonly List<(FieldInfo field, object value)> initialStatics = new List<(FieldInfo, object)>();
         static int? pendingScene;
         static int loading;
-        internal static int frameCount, sceneIndex;
+        internal static int frameCount;
         internal static string sceneName = "";
 
         public static bool QuitRequested { get; private set; }
@@ -237,7 +237,6 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.transform.parentTransform == null && !go.persistent) DestroyNow(go);
-            sceneIndex = index;
             sceneName = scenes[index].name;
             int first = objects.Count;
             loading++;
@@ -396,7 +395,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     /// <summary>A load takes effect at the end of the frame.</summary>
@@ -404,6 +402,6 @@ namespace UnityEngine.SceneManagement
     {
         public static void LoadScene(int sceneBuildIndex) => Engine.RequestScene(sceneBuildIndex);
         public static void LoadScene(string sceneName) => Engine.RequestScene(Engine.SceneIndex(sceneName));
-        public static Scene GetActiveScene() => new Scene { name = Engine.sceneName, buildIndex = Engine.sceneIndex };
+        public static Scene GetActiveScene() => new Scene { name = Engine.sceneName };
     }
 }

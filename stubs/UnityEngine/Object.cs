@@ -31,7 +31,7 @@ namespace UnityEngine
             Engine.Clone(original, position, rotation);
         public static void Destroy(Object obj) => Engine.destroyQueue.Add(obj);
         public static void DestroyObject(Object obj) => Destroy(obj);
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).transform.root.gameObject.persistent = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).transform.root.gameObject.persistent = true;
 
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -52,7 +52,6 @@ namespace UnityEngine
         internal bool active = true, persistent;
         public string tag = "Untagged";
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         /// <summary>A RectTransform among the types makes it a UI object.</summary>
         public GameObject(string name, params Type[] types)
@@ -111,7 +110,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         internal bool awoken, started;
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         internal override bool Alive => !destroyed && gameObject is not null && !gameObject.destroyed;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         internal Component Copy() => (Component)MemberwiseClone();
@@ -138,8 +137,6 @@ namespace UnityEngine
             throw new ArgumentException("Coroutine '" + methodName + "' couldn't be started");
         }
 
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
-
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -157,7 +154,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component
     {
@@ -217,8 +214,7 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle) => localRotation = (localRotation * Quaternion.AngleAxis(angle, axis)).normalized;
 
-        public void Translate(Vector3 translation, Space relativeTo) =>
-            position += relativeTo == Space.World ? translation : rotation * translation;
+        public void Translate(Vector3 translation, Space relativeTo) => position += translation;
     }
 
     public class RectTransform : Transform { }
