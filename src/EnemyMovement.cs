@@ -1,8 +1,10 @@
 using UnityEngine;
 
+/// <summary>
+/// The kind of an EnemyMovement; no script names a kind yet.
+/// </summary>
 public enum EnemyType
 {
-    Square, Circle, PingPong
 };
 
 public class EnemyMovement : MonoBehaviour

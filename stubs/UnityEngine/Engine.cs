@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static bool QuitRequested { get; private set; }
         public static NetworkReachability Reachability = NetworkReachability.NotReachable;
-        public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed);
+        public static IEnumerable<GameObject> Objects => objects;
         public static IReadOnlyDictionary<string, object> Prefs => PlayerPrefs.values;
 
         /// <summary>
