@@ -74,11 +74,10 @@ public class CharacterManager : MonoBehaviour
         int coins = PlayerPrefs.GetInt(Constants.Coins);
 
         Debug.Log("Character Selected : "+Number+"\n Ball Price : "+BallPrice +" Coins : "+ coins);
-        // The check uses the passed price, but the deduction below is always BallCost (200).
         if (coins >= BallPrice && PlayerPrefs.GetString(Number.ToString()) != Constants.CharacterUnlocked)
         {
             PlayerPrefs.SetString(Number.ToString(), Constants.CharacterUnlocked);
-            coins -= BallCost;
+            coins -= BallPrice;
 
             AudioManager.Instance.PlayAudio(AudioName.CharacterUnlocked);
 

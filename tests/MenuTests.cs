@@ -110,9 +110,9 @@ public class MenuTests
     {
         Launch();
         PlayerPrefs.SetInt(Constants.Coins, 300);
-        Run("frames 1", "call CharacterManager OnCharacterSelect 4,200");
-        Assert.Equal(100, Pref(Constants.Coins));
-        Assert.Equal("100", Text("ShopCoins"));
+        Run("frames 1", "call CharacterManager OnCharacterSelect 4,150");
+        Assert.Equal(150, Pref(Constants.Coins));
+        Assert.Equal("150", Text("ShopCoins"));
         Assert.Equal(Constants.CharacterUnlocked, PlayerPrefs.GetString("4"));
         Assert.Equal("Ball4", Get<Image>("Character4").sprite.name);
         Assert.True(Active("CharacterUnlocked"));
