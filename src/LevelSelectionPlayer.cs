@@ -63,7 +63,7 @@ public class LevelSelectionPlayer : MonoBehaviour
 
             OnClicked_Levels(currlevel);
         }
-        else if (GameManager.levelstring == Constants.RandomCall)
+        else if (GameManager.levelstring == Constants.RandomCall || GameManager.levelstring == Constants.NextCall)
         {
             // The player starts one node behind the temp level and LevelJump moves it forward, so
             // level 1, with no node behind it, starts on its own node.

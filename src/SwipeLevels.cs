@@ -128,9 +128,9 @@ public class SwipeLevels : MonoBehaviour
             SwipeCount--;
             StartTime = Time.time;
             StartPos = new Vector3(Stage.localPosition.x, 0, 0);
-            // Unlike SwipeLeft, the target is relative to the current position, so starting this
-            // mid-slide ends off the page grid.
-            EndPos = new Vector3(Stage.localPosition.x + offset, 0, 0);
+            // As in SwipeLeft, the target is computed from the page number, so an interrupted slide
+            // still ends on a page boundary.
+            EndPos = new Vector3((offset) * (-SwipeCount), 0, 0);
             Debug.Log($"SwipeRight  ");
         }
         else

@@ -393,6 +393,7 @@ public class UIManager : MonoBehaviour
                 coinNow -= (invinsibleValue);
                 cointext.text = coinNow.ToString();
                 PlayerPrefs.SetInt("Coins", coinNow);
+                Coins = coinNow;
                 // Each purchase raises the price by 100 (100, 200, 300...). The price restarts at
                 // 100 when the scene reloads, because this object is created again.
                 invinsibleValue = invinsibleValue + 100;

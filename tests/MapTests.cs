@@ -65,6 +65,22 @@ public class MapTests
     }
 
     [Fact]
+    public void ReturningAfterACompletedLevelUnlocksTheNextNodeAndJumpsOnToIt()
+    {
+        PlayLevel(1);
+        Run("call UIManager CollectCoins 0", "frames 60", "call NextLevel loadNextLevel", "frames 2");
+        Run("call UIManager Home", "frames 1", "call UIMainMenu Play", "frames 2");
+        Assert.Equal(Node(1), Player);
+        Run("frames 120");
+        Assert.Equal(1, Get<AudioSource>("Audio-LevelUnlocked").playCount);
+        Assert.Equal(Node(2), Obj("LevelUnlocked").transform.position);
+        Assert.Equal(("1", "2"), (Text("PreLevelText"), Text("NextLevelText")));
+        Run("call LevelPlayer RestoreNextPlayerPosition");
+        Assert.Equal(Node(2), Player);
+        Assert.True(Get<ParticleSystem>("LevelUp").isPlaying);
+    }
+
+    [Fact]
     public void ReturningFromLevelOneStartsOnItsOwnNode()
     {
         PlayLevel(1);
@@ -127,5 +143,8 @@ public class MapTests
         Run("call ShopPager SwipeRight", "frames 20");
         Assert.Equal(0, stage.localPosition.x);
         Assert.False(Get<Button>("Btn-Left").interactable);
+
+        Run("call ShopPager SwipeLeft", "frames 5", "call ShopPager SwipeRight", "frames 20");
+        Assert.Equal(0, stage.localPosition.x);
     }
 }

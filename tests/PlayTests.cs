@@ -313,12 +313,14 @@ public class PlayTests
         Assert.True(Active("Shield"));
         Assert.Equal((300, "300", "200"), (Pref("Coins"), Text("CoinText"), Text("ShieldPrice")));
         Assert.False(enemy.GetComponent<SphereCollider>().enabled);
+        Collect("coins");
+        Assert.Equal((301, "301"), (Pref("Coins"), Text("CoinText")));
         Run("call UIManager FreezeBtn Button");
-        Assert.Equal(300, Pref("Coins"));
+        Assert.Equal(301, Pref("Coins"));
         Run("call Ball EnableSheild false", "call UIManager FreezeBtn Button");
-        Assert.Equal((100, "300"), (Pref("Coins"), Text("ShieldPrice")));
+        Assert.Equal((101, "300"), (Pref("Coins"), Text("ShieldPrice")));
         Run("call Ball EnableSheild false", "call UIManager FreezeBtn Button");
         Assert.False(Active("Shield"));
-        Assert.Equal(100, Pref("Coins"));
+        Assert.Equal(101, Pref("Coins"));
     }
 }
