@@ -25,8 +25,8 @@ public static class Scenes
     static readonly Mesh lockedMesh = new Mesh { name = "Locked" };
     static readonly Sprite lockedSprite = new Sprite { name = "Locked" };
 
-    /// <summary>Entry 0 is unused; levels 1 to 9, level 2 marked BONUS; tiles are 1-based pathObjects.</summary>
-    static readonly Leveldata[] levelData = Many(10, i =>
+    /// <summary>Entry 0 is unused; levels 1 to 80, level 2 marked BONUS; tiles are 1-based pathObjects.</summary>
+    static readonly Leveldata[] levelData = Many(81, i =>
     {
         var data = ScriptableObject.CreateInstance<Leveldata>();
         data.name = "Level" + i;
@@ -251,7 +251,7 @@ public static class Scenes
         // The level-select settings panel.
         ui.LevelSelectionRoot = Panel("LevelSelectionRoot", canvas, true, typeof(Animator), typeof(LevelSelectionRoot));
         var settings = ui.LevelSelectionRoot.transform;
-        ui.levelBtns = Many(9, i => UI<Button>("LevelBtn" + (i + 1), settings));
+        ui.levelBtns = Many(80, i => UI<Button>("LevelBtn" + (i + 1), settings));
         foreach (var button in ui.levelBtns) button.interactable = false;
         ui.levelselectionText = Label("LevelSelectionText", settings);
         ui.IF = TextInput("LevelField", settings);
@@ -345,7 +345,7 @@ public static class Scenes
         Add<IntegrationDailyRewards>("IntegrationDailyRewards");
     }
 
-    /// <summary>The level map: nodes 1 to 9, the player on it, its pop-up and the dragging camera.</summary>
+    /// <summary>The level map: nodes 1 to 80, the player on it, its pop-up and the dragging camera.</summary>
     static void Map()
     {
         Managers();
@@ -353,7 +353,7 @@ public static class Scenes
         var map = Add<LevelSelectionPlayer>("LevelPlayer");
         map.levelplayer = map.gameObject.AddComponent<Animator>();
         Obj("PlayerMesh", map.transform, typeof(MeshRenderer), typeof(MeshFilter));
-        map.Levels = Many(9, i =>
+        map.Levels = Many(80, i =>
         {
             var node = Obj((i + 1).ToString(), null, i % 2 == 0 ? -3 : 3, 0, i * 15, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider), typeof(LevelInput));
             node.GetComponent<MeshFilter>().mesh = lockedMesh;

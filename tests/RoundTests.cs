@@ -48,12 +48,11 @@ public class RoundTests
         Assert.Equal(5, Pref("level"));
         Assert.Equal(4, GameManager.Instance.GetLevelNumber());
 
-        PlayLevel(9);
-        Run("call NextLevel loadNextLevel", "frames 2");
+        Run("set LevelField InputField.text 80", "call UIManager SetLevelScene", "frames 2", "call NextLevel loadNextLevel", "frames 2");
         Assert.Equal(1, Pref("level"));
         Assert.Equal(1, GameManager.Instance.GetLevelNumber());
 
-        PlayerPrefs.SetInt("level", 10);
+        PlayerPrefs.SetInt("level", 81);
         PlayerPrefs.SetInt("BonusLevel", 1);
         Assert.Equal(1, GameManager.Instance.GetLevelNumber());
         Assert.Equal(0, Pref("BonusLevel"));
