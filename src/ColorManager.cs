@@ -20,8 +20,8 @@ public class ColorManager : MonoBehaviour
 
         RenderSettings.fogColor = Camera.main.backgroundColor;
 
-        // Any i≠j with j<Length-1 still goes to else and resets j to 1; with only two colours,
-        // j==i==1 never ends.
+        // Any i≠j with j<Length-1 still goes to else and resets j to 1. With only two colours
+        // there is no other choice, so j stays 1.
         do
         {
             if (i == j && j < color.Length-1)
@@ -32,7 +32,7 @@ public class ColorManager : MonoBehaviour
             {
                 j = 1;
             }
-        } while (j == i);
+        } while (j == i && color.Length > 2);
         Gradient.color = color[j];
     }
 

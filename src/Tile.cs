@@ -105,14 +105,14 @@ public class Tile : MonoBehaviour
             // Enemies named "Collect" keep their color; every other enemy needs a MeshRenderer.
             if (value == false && enemy.name != "Collect")
             {
-                // A single objcolor field holds the color of the last enemy faded, so unfreezing
-                // gives every enemy that color.
+                // Fading keeps each enemy's own r, g and b, so unfreezing only sets its alpha back.
                 objcolor = enemy.GetComponent<MeshRenderer>().material.color;
                 enemy.GetComponent<MeshRenderer>().material.color = new Color(objcolor.r, objcolor.g, objcolor.b, 0.1f);
             }
             else if (enemy.name != "Collect")
             {
-                enemy.GetComponent<MeshRenderer>().material.color = objcolor;
+                objcolor = enemy.GetComponent<MeshRenderer>().material.color;
+                enemy.GetComponent<MeshRenderer>().material.color = new Color(objcolor.r, objcolor.g, objcolor.b, 1f);
             }
 
             if (enemy.GetComponent<SquareMovement>() != null)

@@ -367,7 +367,7 @@ public class UIManager : MonoBehaviour
     public void SetCoins(int value)
     {
         Coins = value;
-        cointext.text = PlayerPrefs.GetInt("Coins").ToString();
+        cointext.text = Coins.ToString();
     }
 
 
@@ -656,9 +656,8 @@ public class UIManager : MonoBehaviour
     public InputField IF;
     public void SetLevelScene()
     {
-        // int.Parse throws FormatException on empty or non-numeric text. Levels above 80 are
-        // ignored.
-        if (int.Parse(IF.textComponent.text) <= 80)
+        // Empty or non-numeric text and levels above 80 are ignored.
+        if (int.TryParse(IF.textComponent.text, out int typed) && typed <= 80)
         {
             PlayerPrefs.SetInt("level", int.Parse(IF.textComponent.text));
             Score = 0;

@@ -66,6 +66,13 @@ public class PartsTests
         Assert.Equal(Camera.main.backgroundColor, RenderSettings.fogColor);
         Assert.Contains((Color)Commands.Call("ColorManager", "getColor"), colors.color);
         Assert.Contains((Texture2D)Commands.Call("ColorManager", "Gettexture"), colors.TileTexture);
+
+        // With two colours only index 1 can be picked; Start must still end.
+        colors.color = colors.color[..2];
+        var start = new System.Threading.Thread(() => Commands.Call("ColorManager", "Start")) { IsBackground = true };
+        start.Start();
+        Assert.True(start.Join(2000));
+        Assert.Equal(colors.color[1], Get<Image>("Gradient").color);
     }
 
     [Fact]

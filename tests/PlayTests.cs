@@ -309,6 +309,8 @@ public class PlayTests
     {
         PlayLevel(3);
         var enemy = Enemy(PlayerJump.instance.CurrentTile(), "SquareEnemy");
+        var blue = new Color(0, 0, 1);
+        enemy.GetComponent<MeshRenderer>().sharedMaterial.color = blue;
         Run("call UIManager FreezeBtn Button");
         Assert.True(Active("Shield"));
         Assert.Equal((300, "300", "200"), (Pref("Coins"), Text("CoinText"), Text("ShieldPrice")));
@@ -322,5 +324,12 @@ public class PlayTests
         Run("call Ball EnableSheild false", "call UIManager FreezeBtn Button");
         Assert.False(Active("Shield"));
         Assert.Equal(101, Pref("Coins"));
+
+        // Frozen twice by the button, then by a freeze pickup that runs out: each enemy gets its own
+        // colour back, opaque.
+        Collect("freeze");
+        Run("frames 260");
+        Assert.Equal(blue, enemy.GetComponent<MeshRenderer>().sharedMaterial.color);
+        Assert.Equal(new Color(1, 0, 0), Enemy(PlayerJump.instance.CurrentTile(), "MoverEnemy").GetComponent<MeshRenderer>().sharedMaterial.color);
     }
 }
