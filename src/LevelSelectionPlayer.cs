@@ -20,8 +20,7 @@ public class LevelSelectionPlayer : MonoBehaviour
     [Header("PlayPopUp in Map")]
     public GameObject PopUp_Play;
     public Text preLevelText, NextLevelText;
-    static bool l_ismapenable = true;
-    public static bool ismapenable { get => l_ismapenable; set => l_ismapenable = value; }
+    public static bool ismapenable { get; set; } = true;
     int maplevelno;
 
     private void Awake()
@@ -102,7 +101,7 @@ public class LevelSelectionPlayer : MonoBehaviour
         yield return new WaitForSeconds(0.6f);
         cameradragger.instance.ActivateCamera(this.transform.position);
         // Map input stays off while the pop-up is open; the pop-up buttons turn it back on.
-        l_ismapenable = false;
+        ismapenable = false;
         NextLevelText.text = (GameManager.Instance.gettemplevel()).ToString();
         preLevelText.text = (GameManager.Instance.gettemplevel() - 1).ToString();
         maplevelno = GameManager.Instance.gettemplevel();
@@ -114,7 +113,7 @@ public class LevelSelectionPlayer : MonoBehaviour
     public void OnClicked_Levels(int level)
     {
 
-        l_ismapenable = false;
+        ismapenable = false;
         maplevelno = level;
         preLevelText.text = (level - 1).ToString();
         NextLevelText.text = (level).ToString();
