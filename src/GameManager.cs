@@ -81,8 +81,8 @@ public class GameManager : MonoBehaviour
             pl.MenuRootDisable();
         }
         // Makes the reward panel and overlay visible at launch.
-        DailyRewardedPanel.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
-        Overlay.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
+        DailyRewardedPanel.transform.localScale = Vector3.one;
+        Overlay.transform.localScale = Vector3.one;
     }
     /// <summary>
     /// Only counts sessions; the name argument is unused.
@@ -100,8 +100,8 @@ public class GameManager : MonoBehaviour
     {
         PlayerPrefs.SetInt("GDPR_Lanuch", 100);
 
-        DailyRewardedPanel.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
-        Overlay.GetComponent<Transform>().localScale = new Vector3(1, 1, 1);
+        DailyRewardedPanel.transform.localScale = Vector3.one;
+        Overlay.transform.localScale = Vector3.one;
 
         FindObjectOfType<DailyRewardsInterface>().UpdateUI();
         FindObjectOfType<DailyRewardsInterface>().SnapToReward();
@@ -187,15 +187,12 @@ public class GameManager : MonoBehaviour
 
     public Mesh SetPlayerMesh()
     {
-        int temp = 24;
-        int temp2 = 33;
-
        // IDs 25 to 32 use mesh 1, IDs 34 and above use mesh 2, and 33 and below 25 use mesh 0.
-       if(PlayerPrefs.GetInt(Constants.SelectedPlayer) > temp && PlayerPrefs.GetInt(Constants.SelectedPlayer) < temp2)
+       if(PlayerPrefs.GetInt(Constants.SelectedPlayer) > 24 && PlayerPrefs.GetInt(Constants.SelectedPlayer) < 33)
         {
             return playerMesh[1];
         }
-        else if(PlayerPrefs.GetInt(Constants.SelectedPlayer) > temp2)
+        else if(PlayerPrefs.GetInt(Constants.SelectedPlayer) > 33)
         {
             return playerMesh[2];
         }
@@ -206,8 +203,7 @@ public class GameManager : MonoBehaviour
     }
     public Sprite firstLockedplayer()
     {
-        int temp = FindObjectOfType<PlayerManager>().getPlayerID();
-        return playerSprite[temp];
+        return playerSprite[FindObjectOfType<PlayerManager>().getPlayerID()];
     }
 
     

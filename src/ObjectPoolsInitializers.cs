@@ -22,16 +22,15 @@ public class ObjectPoolsInitializers : MonoBehaviour {
 		// Pairs each PoolType in declaration order with pathObjects[i], so pathObjects needs at
 		// least as many entries as the enum. Every pool gets the same size and a create callback
 		// that does nothing.
-		foreach (object objecttype in System.Enum.GetValues(typeof(PoolType)))
+		foreach (PoolType type in System.Enum.GetValues(typeof(PoolType)))
 		{
-			ObjectPoolManager.Instance.CreatePool((PoolType)objecttype,GetPool( pathObjects[i], pathObjectsPoolSizes));
+			ObjectPoolManager.Instance.CreatePool(type,GetPool( pathObjects[i], pathObjectsPoolSizes));
 			i++;
 		}
 	}
 	public ObjectPool GetPool( GameObject poolGameObject, int poolSize)
 	{
-		return new ObjectPool(poolGameObject,poolSize,(go)=>{return;
-		} );
+		return new ObjectPool(poolGameObject,poolSize,go => { });
 		
 	}
 

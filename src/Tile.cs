@@ -56,10 +56,10 @@ public class Tile : MonoBehaviour
         if (Random.Range(0, 1000) > 500)
         {
             GameObject newcoin0 =  Instantiate(FindObjectOfType<PowerUpManager>().GetCoins(), transform.position, Quaternion.identity);
-            newcoin0.transform.localPosition = new Vector3(0, 2, transform.position.z + Random.Range(0, Mathf.RoundToInt(TileSteps / 2)) * 3.5f);
+            newcoin0.transform.localPosition = new Vector3(0, 2, transform.position.z + Random.Range(0, TileSteps / 2) * 3.5f);
             GameObject newcoin1 = Instantiate(FindObjectOfType<PowerUpManager>().GetCoins(), transform.position, Quaternion.identity);
             // The integer-range upper bound is exclusive, so the last step never gets a coin.
-            newcoin1.transform.localPosition = new Vector3(0, 2, transform.position.z + Random.Range(Mathf.RoundToInt(TileSteps / 2), TileSteps-1) * 3.5f);
+            newcoin1.transform.localPosition = new Vector3(0, 2, transform.position.z + Random.Range(TileSteps / 2, TileSteps-1) * 3.5f);
         }
 
     }

@@ -112,7 +112,7 @@ public class cameradragger : MonoBehaviour
                 // A drag across the full screen height moves the camera 100 units on z, opposite
                 // to the finger.
                 Vector3 pos = new Vector3(0f, 0f, -distance.y * 100);
-                Vector3 storedPos = ((currentPosition + pos));
+                Vector3 storedPos = currentPosition + pos;
                 // Keep these -25 and 1050 bounds in step with the easing check.
                 storedPos.z = Mathf.Clamp(storedPos.z, -25, 1050);
                 transform.position = storedPos;

@@ -64,7 +64,7 @@ public class spinner : MonoBehaviour
             // shown exactly once, because IsSpinning is cleared here.
             if (multiplier > 0)
             {
-                transform.Rotate(Vector3.forward, (1.0f * multiplier));
+                transform.Rotate(Vector3.forward, multiplier);
             }
             else
             {
