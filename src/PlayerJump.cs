@@ -345,10 +345,9 @@ public class PlayerJump : MonoBehaviour
                     FeverCover.SetActive(true);
                     Tile thistile = col.gameObject.GetComponent<Tile>();
                     // Distance in z from the ball to the end of the current tile's steps, less 7;
-                    // the NextTileLength term is multiplied by zero here, so only the fallback
-                    // below adds it. E.g. TileSteps 5, ball 3.5 past the tile origin: 17.5 - 3.5 -
-                    // 7 = 7.
-                    PowerUpOffset = (thistile.TileSteps * 3.5f) - (transform.position.z - col.gameObject.transform.position.z) + (thistile.NextTileLength * 0) - 7f;
+                    // only the fallback below adds NextTileLength. E.g. TileSteps 5, ball 3.5 past
+                    // the tile origin: 17.5 - 3.5 - 7 = 7.
+                    PowerUpOffset = (thistile.TileSteps * 3.5f) - (transform.position.z - col.gameObject.transform.position.z) - 7f;
                     // When the current tile leaves less than 10.5 (three steps), the next tile's
                     // length is added so the offset reaches past the gap.
                     if (PowerUpOffset < 10.5)
@@ -398,9 +397,9 @@ public class PlayerJump : MonoBehaviour
     }
     private void GameEventTracking()
     {
-        int c = GameManager.Instance.GetLevelNumber();
-        int d = UIManager.Instance.GetScore();
-        Debug.Log("Level Complete : " + c + "  Score : " + d);
+        int levelNumber = GameManager.Instance.GetLevelNumber();
+        int score = UIManager.Instance.GetScore();
+        Debug.Log("Level Complete : " + levelNumber + "  Score : " + score);
     }
     private void LevelEnd()
     {
@@ -652,7 +651,7 @@ public class PlayerJump : MonoBehaviour
 
     private void ShakeCameraandRestart()
     {
-        FindObjectOfType<WHCameraRandomShaker>().GetComponent<WHCameraRandomShaker>().doRandomShake();
+        FindObjectOfType<WHCameraRandomShaker>().doRandomShake();
     }
     /// <summary>
     /// Also hides the ball's own mesh, so every blast visually removes the player.
@@ -716,9 +715,9 @@ public class PlayerJump : MonoBehaviour
     /// </summary>
     public void EnableFeverMeter()
     {
-        int c = PlayerPrefs.GetInt("GamesCount");
-        c++;
-        PlayerPrefs.SetInt("GamesCount", c);
+        int gamesCount = PlayerPrefs.GetInt("GamesCount");
+        gamesCount++;
+        PlayerPrefs.SetInt("GamesCount", gamesCount);
         UIManager.Instance.OnPlayRestartClick();
         if (GameManager.Instance.GetLevelNumber() < 2)
         {

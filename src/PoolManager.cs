@@ -58,7 +58,7 @@ public class PoolManager : MonoBehaviour
 				if (GameManager.Instance.LEVELDATA [LevelNo].TileCount.Length > i + 1)
 						nextindex = GameManager.Instance.LEVELDATA [LevelNo].TileCount [i + 1] - 1;
 				else 
-						nextindex = -22; //error handling done
+						nextindex = -22;
 
 				obj = Instantiate (ObjectPoolsInitializers.Instance.pathObjects[randomIndex]);
 				// The first spawned tile is the player's starting ground.

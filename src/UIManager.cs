@@ -196,8 +196,6 @@ public class UIManager : MonoBehaviour
     public void OnPowerActiveEvent(string sst3, string NAME)
     {
 
-        string SUB_CATEGORY_VALUE = (NAME == "bunch_collected") ? "Nil" : "Revive";
-
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
 
@@ -219,8 +217,6 @@ public class UIManager : MonoBehaviour
         int sesnow = PlayerPrefs.GetInt("sessions");
         sesnow++;
         PlayerPrefs.SetInt("sessions", sesnow);
-
-        int getCoin = PlayerPrefs.GetInt("Coins");
     }
     void OnApplicationQuit()
     {
@@ -488,7 +484,7 @@ public class UIManager : MonoBehaviour
         ResetPanel_Score.text = Score.ToString();
         if (GameManager.IsBonusLevel)
         {
-            LevelNo.text = LeanLocalization.GetTranslationText("BonusLevel") != null ? LeanLocalization.GetTranslationText("BonusLevel") : "";
+            LevelNo.text = LeanLocalization.GetTranslationText("BonusLevel") ?? "";
         }
         else
         {
@@ -508,7 +504,7 @@ public class UIManager : MonoBehaviour
     {
         if (GameManager.IsBonusLevel)
         {
-            Leveltext.text = LeanLocalization.GetTranslationText("BonusLevel") != null ? LeanLocalization.GetTranslationText("BonusLevel") : "";
+            Leveltext.text = LeanLocalization.GetTranslationText("BonusLevel") ?? "";
 
         }
         else
@@ -563,8 +559,7 @@ public class UIManager : MonoBehaviour
         
         for (float timer = 0; timer < 1f; timer += Time.deltaTime)
         {
-            float progress = timer / 1f;
-            cointext.text = ((int)Mathf.Lerp(start, incrCoin, progress)).ToString();
+            cointext.text = ((int)Mathf.Lerp(start, incrCoin, timer)).ToString();
             yield return null;
         }
 
@@ -659,9 +654,9 @@ public class UIManager : MonoBehaviour
         // Empty or non-numeric text and levels above 80 are ignored.
         if (int.TryParse(IF.textComponent.text, out int typed) && typed <= 80)
         {
-            PlayerPrefs.SetInt("level", int.Parse(IF.textComponent.text));
+            PlayerPrefs.SetInt("level", typed);
             Score = 0;
-            GameManager.Instance.Setlevelstring(Constants.RandomCall, int.Parse(IF.textComponent.text));
+            GameManager.Instance.Setlevelstring(Constants.RandomCall, typed);
             Resources.UnloadUnusedAssets();
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
