@@ -19,7 +19,6 @@ public class CharacterManager : MonoBehaviour
     public Text CointCount;
     public GameObject CharacterUnlockedPanel;
     public GameObject notEnoughCoins;
-    private int BallCost = 200;
     public RectTransform selected;
     public ParticleSystem CharacterUnlockedEffects;
 
